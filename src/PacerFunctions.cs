@@ -26,6 +26,7 @@ internal sealed class PacerFunctions {
         private static long righttoeoffsample;
         private static long lefttoeoffsample;
         private static long lastrightstep;
+        private static long prevrightstep;
         private static long lastleftstep;
         private static long lastrighttoeoff;
         private static long lastlefttoeoff;
@@ -762,6 +763,7 @@ internal sealed class PacerFunctions {
                 {
                     PacerDeclares.rightsupport = true;
                     PacerDeclares.rightsteps = PacerDeclares.rightsteps + 1;
+                    prevrightstep = lastrightstep;
                     lastrightstep = rightstepsample;
                     PacerPerformanceSystem.My.MyProject.Forms.RealTimeGait.LabelValues.Text = (PacerPerformanceSystem.My.MyProject.Forms.RealTimeGait.LabelValues.Text + Strings.Format((rightstepsample / PacerDeclares.samplerate), "0.000") + "\r\n");
                     Clipboard.SetText(PacerPerformanceSystem.My.MyProject.Forms.RealTimeGait.LabelValues.Text);
@@ -831,7 +833,7 @@ internal sealed class PacerFunctions {
                     rightsteplength = (PacerDeclares.distance[(int)rightstepsample] - PacerDeclares.distance[(int)leftstepsample]);
                 PacerDeclares.RTStrideLength = (leftsteplength + rightsteplength) / 2f;
                 if (PacerDeclares.samplerate != 0f)
-                    PacerDeclares.RTStrideFrequency = (1f / ((rightstepsample - lastrightstep) / PacerDeclares.samplerate));
+                    PacerDeclares.RTStrideFrequency = (1f / ((rightstepsample - prevrightstep) / PacerDeclares.samplerate));
                 
                 if (!(leftsteplength == 0))
                     PacerDeclares.RTStrideLengthPerc = ((leftsteplength - rightsteplength) / leftsteplength) * 100f;
