@@ -396,6 +396,10 @@ namespace PacerPerformanceSystem
             TextTimeTarget.Text = "2.0";
             PacerDeclares.calmode = 2;
             PacerDeclares.vforceoffset = 0;
+            PacerDeclares.vforceoffset1 = 0;
+            PacerDeclares.vforceoffset2 = 0;
+            PacerDeclares.vforceoffset3 = 0;
+            PacerDeclares.vforceoffset4 = 0;
             StartStopTest();
         }
 
