@@ -200,9 +200,9 @@ namespace Steema.TeeChart
             using (var document = new PrintDocument())
             using (var dialog = new PrintPreviewDialog())
             {
-                document.DefaultPageSettings.Landscape = true;
                 document.PrintPage += (sender, e) => m_Chart.Draw(e.Graphics, e.MarginBounds, false);
                 dialog.Document = document;
+                dialog.ClientSize = new Size(800, 600);
                 dialog.ShowDialog(m_Chart.FindForm());
             }
         }

@@ -228,6 +228,7 @@ static void run_command(const char *text)
     else if (strcmp(text, "U1") == 0)
     {
         read_standin_file();
+        noise_state = 12345;    /* the same load gives the same readings in every test */
         streaming = 1;
         stream_start = now();
         samples_sent = 0;
