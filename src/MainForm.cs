@@ -89,7 +89,6 @@ namespace PacerPerformanceSystem
             else
             {
                 XPV7_Support.StopDataFlow();
-                testtime.Stop();
                 ButtonStartStop.Text = "Start";
                 if (PacerDeclares.calmode != 0)
                     CalZero();
