@@ -59,6 +59,7 @@ static size_t rx_length;
 static unsigned int noise_state = 12345;
 
 /* What the unit feels, from the stand-in file. */
+static int absent;
 static int walking = 1;
 static double speed = 1.5;
 static double steady[5];
@@ -107,8 +108,6 @@ static void read_settings(const char *path, void (*setting)(const char *, const 
     }
     fclose(file);
 }
-
-static int absent;
 
 static void standin_setting(const char *key, const char *value)
 {
@@ -245,6 +244,11 @@ static void run_command(const char *text)
         burn_out = text[1] == 'A' ? 1 : 2;
 }
 
+static int is_open(void *handle)
+{
+    return handle == &handle_open && handle_open;
+}
+
 unsigned int FT_Open(int device_number, void **handle)
 {
     read_standin_file();
@@ -257,7 +261,7 @@ unsigned int FT_Open(int device_number, void **handle)
 
 unsigned int FT_Close(void *handle)
 {
-    if (handle != &handle_open || !handle_open)
+    if (!is_open(handle))
         return FT_INVALID_HANDLE;
     handle_open = 0;
     return FT_OK;
@@ -265,7 +269,7 @@ unsigned int FT_Close(void *handle)
 
 unsigned int FT_Purge(void *handle, unsigned int mask)
 {
-    if (handle != &handle_open || !handle_open)
+    if (!is_open(handle))
         return FT_INVALID_HANDLE;
     stream_due_samples();
     if (mask & FT_PURGE_RX)
@@ -278,7 +282,7 @@ unsigned int FT_Purge(void *handle, unsigned int mask)
 unsigned int FT_Write(void *handle, const char *buffer, unsigned int length, unsigned int *written)
 {
     unsigned int i;
-    if (handle != &handle_open || !handle_open)
+    if (!is_open(handle))
         return FT_INVALID_HANDLE;
     stream_due_samples();
     for (i = 0; i < length && !in_reset; i++)
@@ -298,7 +302,7 @@ unsigned int FT_Write(void *handle, const char *buffer, unsigned int length, uns
 
 unsigned int FT_GetQueueStatus(void *handle, unsigned int *rx_bytes)
 {
-    if (handle != &handle_open || !handle_open)
+    if (!is_open(handle))
         return FT_INVALID_HANDLE;
     stream_due_samples();
     *rx_bytes = (unsigned int)rx_length;
@@ -307,7 +311,7 @@ unsigned int FT_GetQueueStatus(void *handle, unsigned int *rx_bytes)
 
 unsigned int FT_Read(void *handle, char *buffer, unsigned int length, unsigned int *returned)
 {
-    if (handle != &handle_open || !handle_open)
+    if (!is_open(handle))
         return FT_INVALID_HANDLE;
     if (length > rx_length)
         length = (unsigned int)rx_length;
@@ -321,7 +325,7 @@ unsigned int FT_Read(void *handle, char *buffer, unsigned int length, unsigned i
 /* DTR cleared: the reset line is low and the unit is held in reset. */
 unsigned int FT_ClrDtr(void *handle)
 {
-    if (handle != &handle_open || !handle_open)
+    if (!is_open(handle))
         return FT_INVALID_HANDLE;
     in_reset = 1;
     streaming = 0;
@@ -333,7 +337,7 @@ unsigned int FT_ClrDtr(void *handle)
 /* DTR set: the reset line is high; a unit held in reset starts afresh, stream off. */
 unsigned int FT_SetDtr(void *handle)
 {
-    if (handle != &handle_open || !handle_open)
+    if (!is_open(handle))
         return FT_INVALID_HANDLE;
     in_reset = 0;
     return FT_OK;

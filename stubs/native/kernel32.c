@@ -15,6 +15,9 @@
 #define MAX_LINES 4096
 #define MAX_LINE 1024
 
+/* The lines of the INI file, read anew by each call. */
+static char lines[MAX_LINES][MAX_LINE];
+
 static void unix_path(const char *name, char *path, size_t size)
 {
     size_t i;
@@ -55,7 +58,7 @@ static char *key_of(char *line, char **value)
     return trim(line);
 }
 
-static int read_lines(const char *path, char lines[][MAX_LINE])
+static int read_lines(const char *path)
 {
     FILE *file = fopen(path, "r");
     int count = 0;
@@ -73,13 +76,12 @@ static int read_lines(const char *path, char lines[][MAX_LINE])
 int GetPrivateProfileStringW(const char *section, const char *key, const char *deflt,
                              char *returned, int size, const char *filename)
 {
-    static char lines[MAX_LINES][MAX_LINE];
     char path[MAX_LINE], work[MAX_LINE], *name, *value;
     const char *found = deflt;
     int count, i, in_section = 0, length;
 
     unix_path(filename, path, sizeof path);
-    count = read_lines(path, lines);
+    count = read_lines(path);
     for (i = 0; i < count && found == deflt; i++)
     {
         strcpy(work, lines[i]);
@@ -101,13 +103,12 @@ int GetPrivateProfileStringW(const char *section, const char *key, const char *d
 int WritePrivateProfileStringW(const char *section, const char *key, const char *string,
                                const char *filename)
 {
-    static char lines[MAX_LINES][MAX_LINE];
     char path[MAX_LINE], work[MAX_LINE], *name, *value;
     int count, i, in_section = 0, section_end = -1, key_line = -1;
     FILE *file;
 
     unix_path(filename, path, sizeof path);
-    count = read_lines(path, lines);
+    count = read_lines(path);
     for (i = 0; i < count && key_line < 0; i++)
     {
         strcpy(work, lines[i]);
