@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 
@@ -42,10 +43,10 @@ namespace PacerPerformanceSystem
                 return;
             }
             PacerFunctions.LoadSettings();
-            TextBoxHForceCalFactor.Text = PacerDeclares.hforcecal.ToString();
-            TextBoxHForceOffset.Text = PacerDeclares.hforceoffset.ToString();
-            TextBoxVForceCalFactor.Text = PacerDeclares.vforcecal.ToString();
-            TextBoxVForceOffset.Text = PacerDeclares.vforceoffset.ToString();
+            TextBoxHForceCalFactor.Text = PacerDeclares.hforcecal.ToString(CultureInfo.InvariantCulture);
+            TextBoxHForceOffset.Text = PacerDeclares.hforceoffset.ToString(CultureInfo.InvariantCulture);
+            TextBoxVForceCalFactor.Text = PacerDeclares.vforcecal.ToString(CultureInfo.InvariantCulture);
+            TextBoxVForceOffset.Text = PacerDeclares.vforceoffset.ToString(CultureInfo.InvariantCulture);
             XPV7_Support.XPV7ParameterInitialisation();
             short Function_Code = XPV7_Support.ReadSystemInfo;
             XPV7_Support.XPV7(ref Function_Code);

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Globalization;
 using System.IO.Ports;
 using System.Linq;
 using Steema.TeeChart;
@@ -427,7 +428,7 @@ namespace PacerPerformanceSystem
                     // Resetting calmode stops a later recording from being treated as another
                     // calibration.
                     PacerDeclares.calmode = 0;
-                    TextBoxHForceOffset.Text = PacerDeclares.hforceoffset.ToString();
+                    TextBoxHForceOffset.Text = PacerDeclares.hforceoffset.ToString(CultureInfo.InvariantCulture);
                     CheckBoxTimeEndPoint.Checked = false;
                     TextTimeTarget.Text = "0.0";
                     break;
@@ -455,7 +456,7 @@ namespace PacerPerformanceSystem
                     PacerDeclares.vforceoffset3 = -PacerDeclares.vforceoffset3 / (PacerDeclares.samplecount - 1) / PacerDeclares.forceconv / PacerDeclares.vforcecal;
                     PacerDeclares.vforceoffset4 = -PacerDeclares.vforceoffset4 / (PacerDeclares.samplecount - 1) / PacerDeclares.forceconv / PacerDeclares.vforcecal;
                     PacerDeclares.calmode = 0;
-                    TextBoxVForceOffset.Text = PacerDeclares.vforceoffset.ToString();
+                    TextBoxVForceOffset.Text = PacerDeclares.vforceoffset.ToString(CultureInfo.InvariantCulture);
                     CheckBoxTimeEndPoint.Checked = false;
                     TextTimeTarget.Text = "0.0";
                     break;
@@ -578,7 +579,7 @@ namespace PacerPerformanceSystem
             PacerDeclares.hforcecal = (ADtwo - ADone) / (PacerDeclares.ADHForce2 - PacerDeclares.ADHForce1);
             // The factor shown is rounded to five decimals. Its TextChanged handler stores the
             // rounded value, not the exact quotient.
-            TextBoxHForceCalFactor.Text = Strings.Format(PacerDeclares.hforcecal, "0.00000");
+            TextBoxHForceCalFactor.Text = PacerDeclares.hforcecal.ToString("0.00000", CultureInfo.InvariantCulture);
         }
 
         public void CalculateVForceSlope()
@@ -609,7 +610,7 @@ namespace PacerPerformanceSystem
             }
 
             PacerDeclares.vforcecal = (ADtwo - ADone) / (PacerDeclares.ADVForce2 - PacerDeclares.ADVForce1);
-            TextBoxVForceCalFactor.Text = Strings.Format(PacerDeclares.vforcecal, "0.00000");
+            TextBoxVForceCalFactor.Text = PacerDeclares.vforcecal.ToString("0.00000", CultureInfo.InvariantCulture);
         }
 
         private void ButtonHForce1_Click(object sender, EventArgs e)

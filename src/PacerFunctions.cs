@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using Microsoft.VisualBasic;
 using System.Windows.Forms;
@@ -71,24 +72,24 @@ internal sealed class PacerFunctions {
         public static void SaveSettings()
         {
             int x;
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "samplerate", Convert.ToString(PacerDeclares.samplerate), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "distancecalibration", Convert.ToString(PacerDeclares.distancecalibration), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "hforcecal", Convert.ToString(PacerDeclares.hforcecal), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "hforceoffset", Convert.ToString(PacerDeclares.hforceoffset), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforcecal", Convert.ToString(PacerDeclares.vforcecal), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "samplerate", Convert.ToString(PacerDeclares.samplerate, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "distancecalibration", Convert.ToString(PacerDeclares.distancecalibration, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "hforcecal", Convert.ToString(PacerDeclares.hforcecal, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "hforceoffset", Convert.ToString(PacerDeclares.hforceoffset, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforcecal", Convert.ToString(PacerDeclares.vforcecal, CultureInfo.InvariantCulture), PacerDeclares.configfile));
 
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell1", Convert.ToString(PacerDeclares.loadcell1), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell2", Convert.ToString(PacerDeclares.loadcell2), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell3", Convert.ToString(PacerDeclares.loadcell3), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell4", Convert.ToString(PacerDeclares.loadcell4), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell1", Convert.ToString(PacerDeclares.loadcell1, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell2", Convert.ToString(PacerDeclares.loadcell2, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell3", Convert.ToString(PacerDeclares.loadcell3, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell4", Convert.ToString(PacerDeclares.loadcell4, CultureInfo.InvariantCulture), PacerDeclares.configfile));
 
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset", Convert.ToString(PacerDeclares.vforceoffset), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset1", Convert.ToString(PacerDeclares.vforceoffset1), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset2", Convert.ToString(PacerDeclares.vforceoffset2), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset3", Convert.ToString(PacerDeclares.vforceoffset3), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset4", Convert.ToString(PacerDeclares.vforceoffset4), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "friction", Convert.ToString(PacerDeclares.friction), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "totalinertia", Convert.ToString(PacerDeclares.totalinertia), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset", Convert.ToString(PacerDeclares.vforceoffset, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset1", Convert.ToString(PacerDeclares.vforceoffset1, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset2", Convert.ToString(PacerDeclares.vforceoffset2, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset3", Convert.ToString(PacerDeclares.vforceoffset3, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset4", Convert.ToString(PacerDeclares.vforceoffset4, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "friction", Convert.ToString(PacerDeclares.friction, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "totalinertia", Convert.ToString(PacerDeclares.totalinertia, CultureInfo.InvariantCulture), PacerDeclares.configfile));
             x = -Convert.ToInt32(AddToINI("Files and Folders", "programfile", PacerDeclares.programfile, PacerDeclares.configfile));
             x = -Convert.ToInt32(AddToINI("Options", "countinstage", TextFromTrueFalse(PacerDeclares.countinstage), PacerDeclares.configfile));
             x = -Convert.ToInt32(AddToINI("Options", "showrealtime", TextFromTrueFalse(PacerDeclares.showrealtime), PacerDeclares.configfile));
@@ -99,14 +100,14 @@ internal sealed class PacerFunctions {
             x = -Convert.ToInt32(AddToINI("Options", "powerunits", PacerDeclares.powerunits, PacerDeclares.configfile));
             x = -Convert.ToInt32(AddToINI("Options", "treadmilltype", Convert.ToString(PacerDeclares.treadmilltype), PacerDeclares.configfile));
 
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "velocityfiltercutoff", Convert.ToString(PacerDeclares.velocityfiltercutoff), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "distancefiltercutoff", Convert.ToString(PacerDeclares.distancefiltercutoff), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "accelerationfiltercutoff", Convert.ToString(PacerDeclares.accelerationfiltercutoff), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "vforcefiltercutoff", Convert.ToString(PacerDeclares.vforcefiltercutoff), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "hforcefiltercutoff", Convert.ToString(PacerDeclares.hforcefiltercutoff), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Data Analysis", "velocityfiltercutoff", Convert.ToString(PacerDeclares.velocityfiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Data Analysis", "distancefiltercutoff", Convert.ToString(PacerDeclares.distancefiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Data Analysis", "accelerationfiltercutoff", Convert.ToString(PacerDeclares.accelerationfiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Data Analysis", "vforcefiltercutoff", Convert.ToString(PacerDeclares.vforcefiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Data Analysis", "hforcefiltercutoff", Convert.ToString(PacerDeclares.hforcefiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
 
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "COPfiltercutoff", Convert.ToString(PacerDeclares.COPfiltercutoff), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "splitdistance", Convert.ToString(PacerDeclares.splitdistance), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Data Analysis", "COPfiltercutoff", Convert.ToString(PacerDeclares.COPfiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            x = -Convert.ToInt32(AddToINI("Options", "splitdistance", Convert.ToString(PacerDeclares.splitdistance, CultureInfo.InvariantCulture), PacerDeclares.configfile));
         }
 
         public static void LoadSettings()

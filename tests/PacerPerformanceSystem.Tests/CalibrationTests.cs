@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.VisualBasic;
 using Xunit;
 
@@ -81,6 +83,41 @@ namespace PacerPerformanceSystem.Tests
                 Station.StandIn("load=steady\nhforce=1100");
                 Station.Record(form.ButtonHForce2);
                 Assert.Equal("undefined", form.TextBoxHForceCalFactor.Text);
+            });
+        }
+
+        [Fact]
+        public void InACommaDecimalLocaleTheFactorAndOffsetKeepTheirFractionsAndAreSaved()
+        {
+            Station.OnUi(() =>
+            {
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    MainForm form = Station.Open("load=steady\nhforce=1100");
+                    Assert.Equal(0.1f, PacerDeclares.hforcecal);
+                    form.RadioButtonKGUnits.Checked = true;
+                    form.TextBoxHForce1.Text = "10";
+                    form.TextBoxHForce2.Text = "20";
+
+                    Station.Record(form.ButtonHForce1);
+                    Station.StandIn("load=steady\nhforce=2100");
+                    Station.Record(form.ButtonHForce2);
+                    Assert.Equal(0.09807, PacerDeclares.hforcecal, 0.00002);
+                    Station.Record(form.ButtonZeroHForce);
+                    double offset = -Station.Mean(PacerDeclares.hforce) / PacerDeclares.hforcecal;
+                    Assert.Equal(offset, PacerDeclares.hforceoffset, 0.005);
+
+                    Station.Close();
+                    Station.Open(Station.Steady, config: null);
+                    Assert.Equal(0.09807, PacerDeclares.hforcecal, 0.00002);
+                    Assert.Equal(offset, PacerDeclares.hforceoffset, 0.005);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
             });
         }
 
