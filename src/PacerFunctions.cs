@@ -280,7 +280,7 @@ internal sealed class PacerFunctions {
             a1 = (-2.0f * b0) + a2;                     //  ' - sign is correct convention for IIR LPF's
             a2 = (1.0f - (2.0f * b0)) - a2;
             norm = b0 + b1 + b2 + a1 + a2;
-            if ((norm < 0.9999f) & (norm > 1.0001f))
+            if ((norm < 0.9999f) | (norm > 1.0001f))
             {
                 MessageBox.Show("Error in determining filter parameters");
             }
@@ -400,7 +400,7 @@ internal sealed class PacerFunctions {
             a1 = (-2.0f * b0) + a2;                     //  ' - sign is correct convention for IIR LPF's
             a2 = (1.0f - (2.0f * b0)) - a2;
             norm = b0 + b1 + b2 + a1 + a2;
-            if ((norm < 0.9999f) & (norm > 1.0001f))
+            if ((norm < 0.9999f) | (norm > 1.0001f))
             {
                 MessageBox.Show("Error in determining filter parameters");
             }
@@ -662,7 +662,7 @@ internal sealed class PacerFunctions {
             {
                 HRpoints = 0L;
                 temp = 0.0f;
-                for (long c = (int)System.Math.Round((double)(cnt - PacerDeclares.samplerate * averagingtime)); c <= (PacerDeclares.samplecount - 1); c++)
+                for (long c = (int)System.Math.Round((double)(cnt - PacerDeclares.samplerate * averagingtime / 2.0f)); c <= (PacerDeclares.samplecount - 1); c++)
                 {
                     temp += PacerDeclares.heartrate[(int)c];
                     HRpoints++;
@@ -1086,7 +1086,7 @@ internal sealed class PacerFunctions {
             int x;
             int lastsample = PacerDeclares.samplecount;
             for (x = 2; x <= lastsample; x++)
-                PacerDeclares.work[x] = System.Math.Abs(PacerDeclares.hforce[x]) * (PacerDeclares.distance[x - 1] - PacerDeclares.distance[x]);
+                PacerDeclares.work[x] = System.Math.Abs(PacerDeclares.hforce[x]) * (PacerDeclares.distance[x] - PacerDeclares.distance[x - 1]);
         }
         //' ''Calculate a polynomial based on the points'''
         public static double F(List<double> coeffs, double x)

@@ -7,7 +7,7 @@ namespace PacerPerformanceSystem.Tests
     public class ProcessingTests
     {
         [Fact]
-        public void DifferentiateGivesVelocityAccelerationPowerAndTheDynoForce()
+        public void DifferentiateGivesVelocityAccelerationPowerWorkAndTheDynoForce()
         {
             PacerDeclares.samplecount = 400;
             PacerDeclares.samplerate = 200;
@@ -20,9 +20,10 @@ namespace PacerPerformanceSystem.Tests
                 PacerDeclares.hforce[i] = 20;
             }
 
-            PacerFunctions.Differentiate();
+            PacerFunctions.CalculateCurve3Data();
 
             Assert.Equal(1.5, PacerDeclares.velocity[200], 3);
+            Assert.Equal(20 * 1.5 / 200, PacerDeclares.work[200], 4);
             Assert.Equal(0, PacerDeclares.acceleration[200], 2);
             Assert.Equal(30, PacerDeclares.power[200], 1);
             Assert.Equal(0f, PacerDeclares.acceleration[392]);
