@@ -163,6 +163,10 @@ namespace PacerPerformanceSystem
 					Delay_mS = 200;
 					XPV7_Support.WaitFor_mS(ref Delay_mS);
 					break;
+				case ForceSoftwareReset:  // Force Software Reset 
+					Delay_mS = 50;
+					XPV7_Support.WaitFor_mS(ref Delay_mS);
+					break;
 				case ForceResetHold:  // Reset Condition HOLD 
 					Read_Function = XPV7_Support.ForceResetHold;
 					PacerPerformanceSystem.USBModule.USB_Reset_Line_Low();
@@ -269,9 +273,9 @@ namespace PacerPerformanceSystem
 				case ResetComplete:  // 250 Return from Software Reset 
 					Function_Code = ReadSystemInfo;
 					PacerPerformanceSystem.XPV7_Support.XPV7(ref Function_Code);
-					// ResetComplete sends ReadSystemInfo, which already arms a 600 mS wait; this
-					// call then shortens that same timer to 10 mS.
-					Function_Code = 10;
+					// ResetComplete sends ReadSystemInfo, which already arms a 600 mS wait; a
+					// Delay of 0 keeps that wait for the reply.
+					Function_Code = 0;
 					PacerPerformanceSystem.XPV7_Support.WaitFor_mS(ref Function_Code);
 					break;
 				// Keeps Read_Function at ForceResetHold, so each later tick leaves the reset line
@@ -319,12 +323,11 @@ namespace PacerPerformanceSystem
 					PacerPerformanceSystem.XPV7_Support.Read_Function = GetOneSample;
 					Temp_Str = "B\r";
 					PacerPerformanceSystem.USBModule.USB_write(ref Temp_Str);
-					// The wait scales with the averaging setting. Because this is integer
-					// division, AveragingData below the sample rate waits only 50 mS. Example:
-					// AveragingData 200 and sample rate 100 give 200/100*1000+50 = 2050 mS. A
-					// sample rate of zero throws DivideByZeroException, and a result above 32767
-					// throws OverflowException.
-					Function_Code = checked((short)(PacerPerformanceSystem.XPV7_Support.AveragingData / PacerPerformanceSystem.XPV7_Support.Atod_Sample_Rate[0] * 1000 + 50));
+					// The wait scales with the averaging setting: the time the averaged samples
+					// take, plus 50 mS. Example: AveragingData 150 and sample rate 100 give
+					// 150*1000/100+50 = 1550 mS. A sample rate of zero throws
+					// DivideByZeroException, and a result above 32767 throws OverflowException.
+					Function_Code = checked((short)(PacerPerformanceSystem.XPV7_Support.AveragingData * 1000 / PacerPerformanceSystem.XPV7_Support.Atod_Sample_Rate[0] + 50));
 					PacerPerformanceSystem.XPV7_Support.WaitFor_mS(ref Function_Code);
 					break;
 				case EEPROMWrite:  // EEPROM Write back when arrives 

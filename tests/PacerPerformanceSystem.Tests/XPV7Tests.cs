@@ -55,23 +55,67 @@ namespace PacerPerformanceSystem.Tests
             Station.OnUi(() =>
             {
                 MainForm form = Station.Open("load=walk");
-                var steps = new List<short>();
 
                 short function = XPV7_Support.ForceHardwareReset;
                 XPV7_Support.XPV7(ref function);
                 Assert.False(XPV7_Support.XPV7Found);
-                Station.PumpUntil(() =>
-                {
-                    if (steps.Count == 0 || steps[steps.Count - 1] != XPV7_Support.Read_Function)
-                        steps.Add(XPV7_Support.Read_Function);
-                    return !form.USB_Read_Delay.Enabled;
-                }, 5);
 
                 Assert.Equal(new short[] { XPV7_Support.ForceHardwareReset, XPV7_Support.ForceResetLow, XPV7_Support.ForceResetHigh,
-                    XPV7_Support.ResetComplete, XPV7_Support.ReadSystemInfo, XPV7_Support.ReadCalInfo }, steps);
+                    XPV7_Support.ResetComplete, XPV7_Support.ReadSystemInfo, XPV7_Support.ReadCalInfo }, StepsUntilTheTimerStops(form));
                 Assert.True(XPV7_Support.XPV7Found);
                 Assert.True(XPV7_Support.GotXPV7CalInfo);
             });
+        }
+
+        [Fact]
+        public void AnAwakeCheckWithoutTheAwakeReplyRunsASoftwareResetAndReadsTheSystemInformationAgain()
+        {
+            Station.OnUi(() =>
+            {
+                MainForm form = Station.Open("load=walk");
+
+                // nothing was asked, so the read finds no awake text
+                XPV7_Support.Read_Function = XPV7_Support.IsXPV7Awake;
+                XPV7_Support.ServiceUSBReadDelay();
+                Assert.False(XPV7_Support.AutoCheckOfXPV7);
+
+                Assert.Equal(new short[] { XPV7_Support.ForceSoftwareReset, XPV7_Support.ResetComplete,
+                    XPV7_Support.ReadSystemInfo, XPV7_Support.ReadCalInfo }, StepsUntilTheTimerStops(form));
+                Assert.True(XPV7_Support.XPV7Found);
+                Assert.False(PacerDeclares.demo);
+            });
+        }
+
+        [Fact]
+        public void TheAveragingRequestWaitsUntilAllTheAveragedSamplesAreTaken()
+        {
+            Station.OnUi(() =>
+            {
+                MainForm form = Station.Open("load=walk");
+                XPV7_Support.AveragingData = 300;
+
+                XPV7_Support.Read_Function = XPV7_Support.SendAveraging;
+                XPV7_Support.ServiceUSBReadDelay();
+
+                // 300 samples at 200 a second take 1.5 s
+                Assert.Equal(XPV7_Support.GetOneSample, XPV7_Support.Read_Function);
+                Assert.Equal(1550, form.USB_Read_Delay.Interval);
+                Assert.True(form.USB_Read_Delay.Enabled);
+                Station.PumpUntil(() => !form.USB_Read_Delay.Enabled, 3);
+            });
+        }
+
+        /// <summary>The Read_Function of each pass of the read timer, until it is no longer armed.</summary>
+        private static List<short> StepsUntilTheTimerStops(MainForm form)
+        {
+            var steps = new List<short>();
+            Station.PumpUntil(() =>
+            {
+                if (steps.Count == 0 || steps[steps.Count - 1] != XPV7_Support.Read_Function)
+                    steps.Add(XPV7_Support.Read_Function);
+                return !form.USB_Read_Delay.Enabled;
+            }, 5);
+            return steps;
         }
 
         private static void ParseSystemInformation(string status, string version, string options)
