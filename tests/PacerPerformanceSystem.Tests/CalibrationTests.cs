@@ -16,6 +16,17 @@ namespace PacerPerformanceSystem.Tests
             return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
         }
 
+        /// <summary>Both horizontal points, 10 kg at 1100 counts and 20 kg at 2100 counts.</summary>
+        private static void CalibrateHForceWith10And20Kg(MainForm form)
+        {
+            form.RadioButtonKGUnits.Checked = true;
+            form.TextBoxHForce1.Text = "10";
+            form.TextBoxHForce2.Text = "20";
+            Station.Record(form.ButtonHForce1);
+            Station.StandIn("load=steady\nhforce=2100");
+            Station.Record(form.ButtonHForce2);
+        }
+
         [Fact]
         public void ZeroHForceFindsTheOffsetThatTheNextRecordingUses()
         {
@@ -62,13 +73,7 @@ namespace PacerPerformanceSystem.Tests
             Station.OnUi(() =>
             {
                 MainForm form = Station.Open("load=steady\nhforce=1100");
-                form.RadioButtonKGUnits.Checked = true;
-                form.TextBoxHForce1.Text = "10";
-                form.TextBoxHForce2.Text = "20";
-
-                Station.Record(form.ButtonHForce1);
-                Station.StandIn("load=steady\nhforce=2100");
-                Station.Record(form.ButtonHForce2);
+                CalibrateHForceWith10And20Kg(form);
 
                 Assert.Equal("1100", form.LabelADhForce1.Text);
                 Assert.Equal("2100", form.LabelADHForce2.Text);
@@ -97,13 +102,7 @@ namespace PacerPerformanceSystem.Tests
                 {
                     MainForm form = Station.Open("load=steady\nhforce=1100");
                     Assert.Equal(0.1f, PacerDeclares.hforcecal);
-                    form.RadioButtonKGUnits.Checked = true;
-                    form.TextBoxHForce1.Text = "10";
-                    form.TextBoxHForce2.Text = "20";
-
-                    Station.Record(form.ButtonHForce1);
-                    Station.StandIn("load=steady\nhforce=2100");
-                    Station.Record(form.ButtonHForce2);
+                    CalibrateHForceWith10And20Kg(form);
                     Assert.Equal(0.09807, PacerDeclares.hforcecal, 0.00002);
                     Station.Record(form.ButtonZeroHForce);
                     double offset = -Station.Mean(PacerDeclares.hforce) / PacerDeclares.hforcecal;
