@@ -13,7 +13,6 @@ namespace PacerPerformanceSystem
 		[DllImport("winmm", EntryPoint = "timeGetTime", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
 		public static extern int timeGetTime();
 		
-		//Add-2.9-I
 		public const short Count_For_Read_Fault = 200;
 		public const short NullFunction = 0;
 		public const short ReadSystemInfo = 10;
@@ -23,13 +22,11 @@ namespace PacerPerformanceSystem
 		public const short SendBrakeControl = 40;
 		public const short SendAveraging = 41;
 		public const short GetOneSample = 42;
-		//Add-2.12-J
 		public const short SetZero = 150;
 		public const short SetSpan = 151;
 		public const short EEPROMWrite = 180;
 		public const short ForceBurnOutTest = 220;
 		public const short BurnOutOn = 221;
-		//Add-2.8-G
 		public const short ResetComplete = 250;
 		public const short ForceSoftwareReset = 251;
 		public const short ForceResetHold = 252;
@@ -37,7 +34,6 @@ namespace PacerPerformanceSystem
 		public const short ForceResetLow = 254;
 		public const short ForceHardwareReset = 255;
 		
-		//v1.20
 		public const short Channels = 5;
 		public const int Display_Index = 6;
 		public const short Platform_Channels = 4;
@@ -246,7 +242,6 @@ namespace PacerPerformanceSystem
 					PacerPerformanceSystem.XPV7_Support.XPV7_Cal_Data();
 					break;
 				case IsXPV7Awake:  // 25 IS XPV7 AWAKE? 
-					//Nxt-1.35c-Pap
 					Temp_Str = Strings.Trim(PacerPerformanceSystem.XPV7_Support.ReadBlock.Value);
 					// Any first field other than the awake text counts as no answer: the window
 					// enters demonstration mode and a software reset starts.
@@ -260,7 +255,6 @@ namespace PacerPerformanceSystem
 					}
 					else
 					{
-						//Nxt-3.11-B
 						Temp_Str = Strings.Trim(PacerPerformanceSystem.XPV7_Support.ReadBlock.Value);
 						// On success, the awake text is stripped off and the rest of the reply is
 						// kept in ReadBlock.
@@ -292,14 +286,12 @@ namespace PacerPerformanceSystem
 					XPV7_Support.WaitFor_mS(ref Function_Code);
 					break;
 				case ForceResetLow:  // Force Software Reset 
-					// Nxt-3.11-B
 					PacerPerformanceSystem.XPV7_Support.Read_Function = ForceResetHigh;
 					PacerPerformanceSystem.USBModule.USB_Reset_Line_High();
 					Function_Code = 10;
 					XPV7_Support.WaitFor_mS(ref Function_Code);
 					break;
 				case ForceResetHigh:  // Allow 500+ mS for Boot 
-					// Nxt-3.11-B
 					PacerPerformanceSystem.XPV7_Support.Read_Function = ResetComplete;
 					// Gives the unit 500 mS to boot before ResetComplete asks for system info
 					// again.
@@ -311,14 +303,12 @@ namespace PacerPerformanceSystem
 					// next pass reads only the post-reset reply.
 					PacerPerformanceSystem.USBModule.Open_USB_Port();
 					PacerPerformanceSystem.USBModule.USB_Purge();
-					//Nxt-3.11-B
 					PacerPerformanceSystem.XPV7_Support.ReadBlock.Value = "";
 					PacerPerformanceSystem.XPV7_Support.Read_Function = ResetComplete;
 					Function_Code = 50;
 					PacerPerformanceSystem.XPV7_Support.WaitFor_mS(ref Function_Code);
 					break;
 				case SendAveraging:  // SendAveraging 
-					//Nxt-3.13-t2
 					PacerPerformanceSystem.USBModule.Open_USB_Port();
 					PacerPerformanceSystem.XPV7_Support.Read_Function = GetOneSample;
 					Temp_Str = "B\r";
@@ -337,7 +327,6 @@ namespace PacerPerformanceSystem
 			} // end select
 		}
 		
-		//F-3.12-s1
 		public static string String_To_Comma(ref string Input_str)
 		{
 			string result = default(string);
@@ -372,7 +361,6 @@ namespace PacerPerformanceSystem
 			return result;
 		}
 		
-		//F-3.12-s1
 		public static string String_After_Comma(ref string Input_str)
 		{
 			string result = default(string);
@@ -405,7 +393,6 @@ namespace PacerPerformanceSystem
 			return result;
 		}
 		
-		//F1.35E-Pap
 		public static string String_To_Full_Stop(ref string Input_str)
 		{
 			string result = default(string);
@@ -440,7 +427,6 @@ namespace PacerPerformanceSystem
 			return result;
 		}
 		
-		//F1.35E-Pap
 		public static string String_After_Full_Stop(ref string Input_str)
 		{
 			string result = default(string);
@@ -667,7 +653,6 @@ namespace PacerPerformanceSystem
 				Strings.Trim(EEPROMStatus) == "FACTORY" | 
 				Strings.Trim(EEPROMStatus) == "TAMPERED")
 			{
-				//Add-1.4-d
 				XPV7Found = true;
 				
 				Calibration_Status.Value = Strings.Trim(EEPROMStatus);
@@ -751,7 +736,6 @@ namespace PacerPerformanceSystem
 				// value.
 				if(GetVersion(VersionNumber.Value) >= 2004)
 				{
-					//Add-4.10-f1
 					Temp_Str = Strings.Trim(ReadBlock.Value);
 					PCB_Options.Value = String_To_Comma(ref Temp_Str);
 					Temp_Str = Strings.Trim(ReadBlock.Value);
@@ -802,8 +786,6 @@ namespace PacerPerformanceSystem
 		}
 		
 		
-		//v2.62-I
-		//Add-2.15+-I1
 		public static short GetOption(ref short Index)
 		{
 			short result = 0;
