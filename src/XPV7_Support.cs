@@ -345,8 +345,7 @@ namespace PacerPerformanceSystem
 				return result;
 			}
 			
-			var FromLength = Str_Length;
-			for(I = 1; I <= FromLength; I+=1)
+			for(I = 1; I <= Str_Length; I+=1)
 			{
 				if(Strings.Mid(Input_str, I, 1) == ",")
 				{
@@ -377,8 +376,7 @@ namespace PacerPerformanceSystem
 				return result;
 			}
 			
-			var FromLength = Str_Length;
-			for(I = 1; I <= FromLength; I+=1)
+			for(I = 1; I <= Str_Length; I+=1)
 			{
 				if(Input_str.Substring(I-1, Math.Min(1, Input_str.Length-(I-1))) == ",")
 				{
@@ -411,8 +409,7 @@ namespace PacerPerformanceSystem
 				return result;
 			}
 			
-			var FromLength = Str_Length;
-			for(I = 1; I <= FromLength; I+=1)
+			for(I = 1; I <= Str_Length; I+=1)
 			{
 				if(Input_str.Substring(I-1, Math.Min(1, Input_str.Length-(I-1))) == ".")
 				{
@@ -443,8 +440,7 @@ namespace PacerPerformanceSystem
 				return result;
 			}
 			
-			var FromLength = Str_Length;
-			for(I = 1; I <= FromLength; I+=1)
+			for(I = 1; I <= Str_Length; I+=1)
 			{
 				if(Input_str.Substring(I-1, Math.Min(1, Input_str.Length-(I-1))) == ".")
 				{
@@ -479,8 +475,7 @@ namespace PacerPerformanceSystem
 				return result;
 			}
 			
-			var FromLength = Str_Length;
-			for(I = 1; I <= FromLength; I+=1)
+			for(I = 1; I <= Str_Length; I+=1)
 			{
 				if(Input_str.Substring(I-1, Math.Min(1, Input_str.Length-(I-1))) == "#")
 				{
@@ -1298,9 +1293,8 @@ namespace PacerPerformanceSystem
 			
 			O_Str = Strings.Trim(VersStr);
 			VersStr = String_After_Full_Stop(ref O_Str);
-			double TempDouble = result;
 			O_Str = Strings.Trim(VersStr);
-			result = checked((short) Math.Round(TempDouble + Conversion.Val(String_To_Full_Stop(ref O_Str)) * 100.0d));
+			result = checked((short) Math.Round(result + Conversion.Val(String_To_Full_Stop(ref O_Str)) * 100.0d));
 			
 			O_Str = Strings.Trim(VersStr);
 			VersStr = String_After_Full_Stop(ref O_Str);
@@ -1381,7 +1375,7 @@ namespace PacerPerformanceSystem
 			PacerPerformanceSystem.USBModule.USB_Purge();
 			// Each value is sent as a single character code, so Flags, PulsePeriod and
 			// DelayAdvance must each fit Chr's range, or Chr throws.
-			string Command_Str = "E0" + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(Strings.Chr(Flags)) + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(Strings.Chr(PulsePeriod)) + Microsoft.VisualBasic.CompilerServices.Conversions.ToString(Strings.Chr(DelayAdvance)) + "\r";
+			string Command_Str = "E0" + Strings.Chr(Flags) + Strings.Chr(PulsePeriod) + Strings.Chr(DelayAdvance) + "\r";
 			PacerPerformanceSystem.USBModule.USB_write(ref Command_Str);
 			PacerPerformanceSystem.USBModule.Close_USB_Port();
 		}
@@ -1392,7 +1386,6 @@ namespace PacerPerformanceSystem
 		public static bool GotXPV7SystemInfo = false;
 		public static bool GotXPV7CalInfo = false;
 		private static short I = 0;
-		private static short Junk = 0;
 	}
 }
 #pragma warning restore 1591
