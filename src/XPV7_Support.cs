@@ -50,12 +50,12 @@ namespace PacerPerformanceSystem
 		public const short COPYR = 31;
 		public const short ArraySize = 30100;
 		
-		public static int[] Channel1 = new int[30101];
-		public static int[] Channel2 = new int[30101];
-		public static int[] Channel3 = new int[30101];
-		public static int[] Channel4 = new int[30101];
-		public static int[] Channel5 = new int[30101];
-		public static int[] Channel6 = new int[30101];
+		public static int[] Channel1 = new int[ArraySize + 1];
+		public static int[] Channel2 = new int[ArraySize + 1];
+		public static int[] Channel3 = new int[ArraySize + 1];
+		public static int[] Channel4 = new int[ArraySize + 1];
+		public static int[] Channel5 = new int[ArraySize + 1];
+		public static int[] Channel6 = new int[ArraySize + 1];
 		public static string HeadingMsg;
 		public static int Data_Write_Count_XPV7 = 0;
 		public static int OPMode_in_XPV7 = 0;
@@ -71,12 +71,12 @@ namespace PacerPerformanceSystem
 		public static FixedLengthString ModelNumber = new FixedLengthString(20);
 		public static FixedLengthString VersionNumber = new FixedLengthString(20);
 		public static FixedLengthString SerialNumber = new FixedLengthString(20);
-		public static short[] Atod_Offset = new short[6];
-		public static short[] Atod_Gain = new short[6];
-		public static short[] Atod_Sample_Rate = new short[6];
-		public static short[] Atod_Average = new short[6];
+		public static short[] Atod_Offset = new short[Channels + 1];
+		public static short[] Atod_Gain = new short[Channels + 1];
+		public static short[] Atod_Sample_Rate = new short[Channels + 1];
+		public static short[] Atod_Average = new short[Channels + 1];
 		public static string[] SpanSetting = new string[7];
-		public static short[] Scaling = new short[6];
+		public static short[] Scaling = new short[Channels + 1];
 		public static FixedLengthString Scheduled = new FixedLengthString(8);
 		public static FixedLengthString PCB_Options = new FixedLengthString(20);
 		
@@ -533,7 +533,7 @@ namespace PacerPerformanceSystem
 				Atod_Gain[I] = 1;
 				Atod_Sample_Rate[I] = 1;
 				I++;
-			}while(I <= 5);
+			}while(I <= Channels);
 		} // end of subroutine XPV7ParameterInitialisation
 		
 		/// <summary>
@@ -548,9 +548,7 @@ namespace PacerPerformanceSystem
 			{
 				ReadBlock.Value = "";
 				result = PacerPerformanceSystem.USBModule.Open_USB_Port();
-				// This text must match what Open_USB_Port returns. PurgeWholeSystem also compares
-				// against it.
-				if(result == "USB Port is open.")
+				if(result == PacerPerformanceSystem.USBModule.PortOpenText)
 				{
 					PacerPerformanceSystem.USBModule.USB_Purge();
 					string Command_Str = "U1\r";
@@ -604,7 +602,7 @@ namespace PacerPerformanceSystem
 				Temp_Str = Strings.Trim(PacerPerformanceSystem.XPV7_Support.ReadBlock.Value);
 				PacerPerformanceSystem.XPV7_Support.ReadBlock.Value = PacerPerformanceSystem.XPV7_Support.String_After_Comma(ref Temp_Str);
 				I++;
-			}while(I <= 4);
+			}while(I < Channels);
 			Temp_Str = Strings.Trim(PacerPerformanceSystem.XPV7_Support.ReadBlock.Value);
 			// Atod_Sample_Rate[0] is the divisor used in the SendAveraging wait, so a zero here
 			// breaks that step.
@@ -1314,7 +1312,7 @@ namespace PacerPerformanceSystem
 			if(!Run_flag)
 			{
 				FlowStatus = StartDataFlow();
-				if(FlowStatus == "USB Port is open.")
+				if(FlowStatus == PacerPerformanceSystem.USBModule.PortOpenText)
 				{
 					CurIndex = 1L;
 					PacerPerformanceSystem.PacerDeclares.samplecount = 1;
