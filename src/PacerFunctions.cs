@@ -71,43 +71,42 @@ internal sealed class PacerFunctions {
 
         public static void SaveSettings()
         {
-            int x;
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "samplerate", Convert.ToString(PacerDeclares.samplerate, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "distancecalibration", Convert.ToString(PacerDeclares.distancecalibration, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "hforcecal", Convert.ToString(PacerDeclares.hforcecal, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "hforceoffset", Convert.ToString(PacerDeclares.hforceoffset, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforcecal", Convert.ToString(PacerDeclares.vforcecal, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            AddToINI("Sampling and Calibration", "samplerate", Convert.ToString(PacerDeclares.samplerate, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "distancecalibration", Convert.ToString(PacerDeclares.distancecalibration, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "hforcecal", Convert.ToString(PacerDeclares.hforcecal, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "hforceoffset", Convert.ToString(PacerDeclares.hforceoffset, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "vforcecal", Convert.ToString(PacerDeclares.vforcecal, CultureInfo.InvariantCulture), PacerDeclares.configfile);
 
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell1", Convert.ToString(PacerDeclares.loadcell1, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell2", Convert.ToString(PacerDeclares.loadcell2, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell3", Convert.ToString(PacerDeclares.loadcell3, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "loadcell4", Convert.ToString(PacerDeclares.loadcell4, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            AddToINI("Sampling and Calibration", "loadcell1", Convert.ToString(PacerDeclares.loadcell1, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "loadcell2", Convert.ToString(PacerDeclares.loadcell2, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "loadcell3", Convert.ToString(PacerDeclares.loadcell3, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "loadcell4", Convert.ToString(PacerDeclares.loadcell4, CultureInfo.InvariantCulture), PacerDeclares.configfile);
 
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset", Convert.ToString(PacerDeclares.vforceoffset, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset1", Convert.ToString(PacerDeclares.vforceoffset1, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset2", Convert.ToString(PacerDeclares.vforceoffset2, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset3", Convert.ToString(PacerDeclares.vforceoffset3, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "vforceoffset4", Convert.ToString(PacerDeclares.vforceoffset4, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "friction", Convert.ToString(PacerDeclares.friction, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Sampling and Calibration", "totalinertia", Convert.ToString(PacerDeclares.totalinertia, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Files and Folders", "programfile", PacerDeclares.programfile, PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "countinstage", TextFromTrueFalse(PacerDeclares.countinstage), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "showrealtime", TextFromTrueFalse(PacerDeclares.showrealtime), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "distanceunits", PacerDeclares.distanceunits, PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "speedunits", PacerDeclares.speedunits, PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "forceunits", PacerDeclares.forceunits, PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "workunits", PacerDeclares.workunits, PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "powerunits", PacerDeclares.powerunits, PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "treadmilltype", Convert.ToString(PacerDeclares.treadmilltype), PacerDeclares.configfile));
+            AddToINI("Sampling and Calibration", "vforceoffset", Convert.ToString(PacerDeclares.vforceoffset, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "vforceoffset1", Convert.ToString(PacerDeclares.vforceoffset1, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "vforceoffset2", Convert.ToString(PacerDeclares.vforceoffset2, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "vforceoffset3", Convert.ToString(PacerDeclares.vforceoffset3, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "vforceoffset4", Convert.ToString(PacerDeclares.vforceoffset4, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "friction", Convert.ToString(PacerDeclares.friction, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Sampling and Calibration", "totalinertia", Convert.ToString(PacerDeclares.totalinertia, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Files and Folders", "programfile", PacerDeclares.programfile, PacerDeclares.configfile);
+            AddToINI("Options", "countinstage", TextFromTrueFalse(PacerDeclares.countinstage), PacerDeclares.configfile);
+            AddToINI("Options", "showrealtime", TextFromTrueFalse(PacerDeclares.showrealtime), PacerDeclares.configfile);
+            AddToINI("Options", "distanceunits", PacerDeclares.distanceunits, PacerDeclares.configfile);
+            AddToINI("Options", "speedunits", PacerDeclares.speedunits, PacerDeclares.configfile);
+            AddToINI("Options", "forceunits", PacerDeclares.forceunits, PacerDeclares.configfile);
+            AddToINI("Options", "workunits", PacerDeclares.workunits, PacerDeclares.configfile);
+            AddToINI("Options", "powerunits", PacerDeclares.powerunits, PacerDeclares.configfile);
+            AddToINI("Options", "treadmilltype", Convert.ToString(PacerDeclares.treadmilltype), PacerDeclares.configfile);
 
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "velocityfiltercutoff", Convert.ToString(PacerDeclares.velocityfiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "distancefiltercutoff", Convert.ToString(PacerDeclares.distancefiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "accelerationfiltercutoff", Convert.ToString(PacerDeclares.accelerationfiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "vforcefiltercutoff", Convert.ToString(PacerDeclares.vforcefiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "hforcefiltercutoff", Convert.ToString(PacerDeclares.hforcefiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            AddToINI("Data Analysis", "velocityfiltercutoff", Convert.ToString(PacerDeclares.velocityfiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Data Analysis", "distancefiltercutoff", Convert.ToString(PacerDeclares.distancefiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Data Analysis", "accelerationfiltercutoff", Convert.ToString(PacerDeclares.accelerationfiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Data Analysis", "vforcefiltercutoff", Convert.ToString(PacerDeclares.vforcefiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Data Analysis", "hforcefiltercutoff", Convert.ToString(PacerDeclares.hforcefiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile);
 
-            x = -Convert.ToInt32(AddToINI("Data Analysis", "COPfiltercutoff", Convert.ToString(PacerDeclares.COPfiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile));
-            x = -Convert.ToInt32(AddToINI("Options", "splitdistance", Convert.ToString(PacerDeclares.splitdistance, CultureInfo.InvariantCulture), PacerDeclares.configfile));
+            AddToINI("Data Analysis", "COPfiltercutoff", Convert.ToString(PacerDeclares.COPfiltercutoff, CultureInfo.InvariantCulture), PacerDeclares.configfile);
+            AddToINI("Options", "splitdistance", Convert.ToString(PacerDeclares.splitdistance, CultureInfo.InvariantCulture), PacerDeclares.configfile);
         }
 
         public static void LoadSettings()
@@ -271,7 +270,7 @@ internal sealed class PacerFunctions {
             }
             //Calculate IIR filter parameters
             a1 = (float)(Math.Tan(3.141592654 * Fc / Fs) / 0.6595);      //'0.6595=pi/(2*sqrt(2))
-            w = (float)Math.Sqrt((double)(2.0f * a1));
+            w = (float)Math.Sqrt(2.0f * a1);
             w2 = a1 * a1;
             b0 = w2 / (1.0f + w + w2);
             b1 = b0 * 2.0f;
@@ -287,15 +286,15 @@ internal sealed class PacerFunctions {
             //filter in forward and reverse direction:
             filterhistory[1] = signal1[1];
             filterhistory[0] = signal1[0];
-            for (Count = 2; Count <= (int)Math.Round((double)(Num + Fs * 2.0f - 2.0f)); Count++)
+            for (Count = 2; Count <= (int)Math.Round(Num + Fs * 2.0f - 2.0f); Count++)
             {
                 filterhistory[2] = (b0 * signal1[(int)Count]) + (b1 * signal1[(int)(Count - 1L)]) + b2 * signal1[(int)(Count - 2L)] + a1 * filterhistory[1] + a2 * filterhistory[0];
                 signal1[(int)(Count - 2L)] = filterhistory[0];
                 filterhistory[0] = filterhistory[1];
                 filterhistory[1] = filterhistory[2];
             }
-            filterhistory[1] = signal1[(int)Math.Round((double)(Num + Fs * 2.0f - 2.0f))];
-            filterhistory[0] = signal1[(int)Math.Round((double)(Num + Fs * 2.0f - 1.0f))];
+            filterhistory[1] = signal1[(int)Math.Round(Num + Fs * 2.0f - 2.0f)];
+            filterhistory[0] = signal1[(int)Math.Round(Num + Fs * 2.0f - 1.0f)];
             for (Count = (int)Math.Round(Num + Fs * 2.0f - 3.0f); Count >= 1L; Count--)
             {
                 filterhistory[2] = b0 * signal1[(int)Count] + b1 * signal1[(int)(Count + 1L)] + b2 * signal1[(int)(Count + 2L)] + a1 * filterhistory[1] + a2 * filterhistory[0];
@@ -391,7 +390,7 @@ internal sealed class PacerFunctions {
 
             //Calculate IIR filter parameters
             a1 = (float)(Math.Tan(3.141592654 * Fc / Fs) / 0.6595);      //'0.6595=pi/(2*sqrt(2))
-            w = (float)Math.Sqrt((double)(2.0f * a1));
+            w = (float)Math.Sqrt(2.0f * a1);
             w2 = a1 * a1;
             b0 = w2 / (1.0f + w + w2);
             b1 = b0 * 2.0f;
@@ -407,7 +406,7 @@ internal sealed class PacerFunctions {
             //filter in forward and reverse direction:
             distancefilterhistory[1] = signal1[1];
             distancefilterhistory[0] = signal1[0];
-            for (Count = 2; Count <= (int)Math.Round((double)(Num + Fs * 2.0f - 2.0f)); Count++)
+            for (Count = 2; Count <= (int)Math.Round(Num + Fs * 2.0f - 2.0f); Count++)
             {
                 distancefilterhistory[2] = (b0 * signal1[(int)Count]) + (b1 * signal1[(int)(Count - 1L)]) + b2 * signal1[(int)(Count - 2L)] + a1 * distancefilterhistory[1] + a2 * distancefilterhistory[0];
                 signal1[(int)(Count - 2L)] = distancefilterhistory[0];
@@ -553,7 +552,7 @@ internal sealed class PacerFunctions {
                     /*calculate the horizontal force we are pulling, given
                      * the acceleration of the dyno with torque we apply
                      * and the 'natural' parameters of the dyno'*/
-                    PacerDeclares.hforce[Cnt] = (float)PacerDeclares.acceleration[Cnt] * PacerDeclares.totalinertia + PacerDeclares.friction;
+                    PacerDeclares.hforce[Cnt] = PacerDeclares.acceleration[Cnt] * PacerDeclares.totalinertia + PacerDeclares.friction;
                     if (PacerDeclares.velocity[Cnt] == 0.0f)
                         PacerDeclares.hforce[Cnt] = 0.0f;
                 }
@@ -595,7 +594,7 @@ internal sealed class PacerFunctions {
             float timeelapsed = 1.0f;
             if (PacerDeclares.samplecount < PacerDeclares.samplerate * timeelapsed)
                 timeelapsed = PacerDeclares.samplecount / PacerDeclares.samplerate;
-            for (long c = (int)System.Math.Round((double)(PacerDeclares.samplecount - PacerDeclares.samplerate * timeelapsed)); c <= PacerDeclares.samplecount; c++)
+            for (long c = (int)System.Math.Round(PacerDeclares.samplecount - PacerDeclares.samplerate * timeelapsed); c <= PacerDeclares.samplecount; c++)
                 totalhforce += PacerDeclares.hforce[(int)c];
             return totalhforce / (timeelapsed * PacerDeclares.samplerate);
         }
@@ -607,7 +606,7 @@ internal sealed class PacerFunctions {
             float timeelapsed = 1.0f;
             if (PacerDeclares.samplecount < PacerDeclares.samplerate * timeelapsed)
                 timeelapsed = PacerDeclares.samplecount / PacerDeclares.samplerate;
-            for (long c = (int)System.Math.Round((double)(PacerDeclares.samplecount - PacerDeclares.samplerate * timeelapsed)); c <= PacerDeclares.samplecount; c++)
+            for (long c = (int)System.Math.Round(PacerDeclares.samplecount - PacerDeclares.samplerate * timeelapsed); c <= PacerDeclares.samplecount; c++)
                 totalpower += PacerDeclares.power[(int)c];
             return totalpower / (timeelapsed * PacerDeclares.samplerate);
         }
@@ -618,7 +617,7 @@ internal sealed class PacerFunctions {
             float timeelapsed = 5.0f;
             if (PacerDeclares.samplecount < PacerDeclares.samplerate * timeelapsed)
                 timeelapsed = PacerDeclares.samplecount / PacerDeclares.samplerate;
-            for (long c = (int)System.Math.Round((double)(PacerDeclares.samplecount - PacerDeclares.samplerate * timeelapsed)); c <= PacerDeclares.samplecount; c++)
+            for (long c = (int)System.Math.Round(PacerDeclares.samplecount - PacerDeclares.samplerate * timeelapsed); c <= PacerDeclares.samplecount; c++)
                 totalhr += PacerDeclares.heartrate[(int)c];
             PacerDeclares.heartrate[PacerDeclares.samplecount] = totalhr / (timeelapsed * PacerDeclares.samplerate);
             return totalhr / (timeelapsed * PacerDeclares.samplerate);
@@ -645,11 +644,11 @@ internal sealed class PacerFunctions {
             }
 
             //Middle
-            for (long cnt = (int)System.Math.Round((double)(PacerDeclares.samplerate * averagingtime / 2.0f)); cnt <= System.Math.Round(PacerDeclares.samplecount - PacerDeclares.samplerate * averagingtime / 2.0f); cnt++)
+            for (long cnt = (int)System.Math.Round(PacerDeclares.samplerate * averagingtime / 2.0f); cnt <= System.Math.Round(PacerDeclares.samplecount - PacerDeclares.samplerate * averagingtime / 2.0f); cnt++)
             {
                 HRpoints = 0L;
                 temp = 0.0f;
-                for (long c = (int)System.Math.Round((double)(cnt - PacerDeclares.samplerate * averagingtime / 2.0f)); c <= System.Math.Round(cnt + PacerDeclares.samplerate * averagingtime / 2.0f); c++)
+                for (long c = (int)System.Math.Round(cnt - PacerDeclares.samplerate * averagingtime / 2.0f); c <= System.Math.Round(cnt + PacerDeclares.samplerate * averagingtime / 2.0f); c++)
                 {
                     temp += PacerDeclares.heartrate[(int)c];
                     HRpoints++;
@@ -658,11 +657,11 @@ internal sealed class PacerFunctions {
             }
 
             //last half window
-            for (long cnt = (int)System.Math.Round((double)(PacerDeclares.samplecount - PacerDeclares.samplerate * averagingtime / 2.0f)); cnt <= (PacerDeclares.samplecount - 1); cnt++)
+            for (long cnt = (int)System.Math.Round(PacerDeclares.samplecount - PacerDeclares.samplerate * averagingtime / 2.0f); cnt <= (PacerDeclares.samplecount - 1); cnt++)
             {
                 HRpoints = 0L;
                 temp = 0.0f;
-                for (long c = (int)System.Math.Round((double)(cnt - PacerDeclares.samplerate * averagingtime / 2.0f)); c <= (PacerDeclares.samplecount - 1); c++)
+                for (long c = (int)System.Math.Round(cnt - PacerDeclares.samplerate * averagingtime / 2.0f); c <= (PacerDeclares.samplecount - 1); c++)
                 {
                     temp += PacerDeclares.heartrate[(int)c];
                     HRpoints++;
