@@ -63,7 +63,7 @@ namespace PacerPerformanceSystem
             this.TextBoxVForce2 = new System.Windows.Forms.TextBox();
             this.TextBoxVForceCalFactor = new System.Windows.Forms.TextBox();
             this.LabelHForceOffset = new System.Windows.Forms.Label();
-            this.LabelADhForce1 = new System.Windows.Forms.Label();
+            this.LabelADHForce1 = new System.Windows.Forms.Label();
             this.LabelADHForce2 = new System.Windows.Forms.Label();
             this.LabelHForceCalFactor = new System.Windows.Forms.Label();
             this.LabelVForceOffset = new System.Windows.Forms.Label();
@@ -366,7 +366,7 @@ namespace PacerPerformanceSystem
             this.GroupBoxCalibration.Controls.Add(this.TextBoxVForce2);
             this.GroupBoxCalibration.Controls.Add(this.TextBoxVForceCalFactor);
             this.GroupBoxCalibration.Controls.Add(this.LabelHForceOffset);
-            this.GroupBoxCalibration.Controls.Add(this.LabelADhForce1);
+            this.GroupBoxCalibration.Controls.Add(this.LabelADHForce1);
             this.GroupBoxCalibration.Controls.Add(this.LabelADHForce2);
             this.GroupBoxCalibration.Controls.Add(this.LabelHForceCalFactor);
             this.GroupBoxCalibration.Controls.Add(this.LabelVForceOffset);
@@ -544,11 +544,11 @@ namespace PacerPerformanceSystem
             this.LabelHForceOffset.Size = new System.Drawing.Size(110, 18);
             this.LabelHForceOffset.Text = "offset (counts)";
             //
-            // LabelADhForce1
+            // LabelADHForce1
             //
-            this.LabelADhForce1.Location = new System.Drawing.Point(190, 107);
-            this.LabelADhForce1.Name = "LabelADhForce1";
-            this.LabelADhForce1.Size = new System.Drawing.Size(130, 18);
+            this.LabelADHForce1.Location = new System.Drawing.Point(190, 107);
+            this.LabelADHForce1.Name = "LabelADHForce1";
+            this.LabelADHForce1.Size = new System.Drawing.Size(130, 18);
             //
             // LabelADHForce2
             //
@@ -702,7 +702,7 @@ namespace PacerPerformanceSystem
         internal System.Windows.Forms.TextBox TextBoxVForce2;
         internal System.Windows.Forms.TextBox TextBoxVForceCalFactor;
         internal System.Windows.Forms.Label LabelHForceOffset;
-        internal System.Windows.Forms.Label LabelADhForce1;
+        internal System.Windows.Forms.Label LabelADHForce1;
         internal System.Windows.Forms.Label LabelADHForce2;
         internal System.Windows.Forms.Label LabelHForceCalFactor;
         internal System.Windows.Forms.Label LabelVForceOffset;

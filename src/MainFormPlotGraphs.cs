@@ -471,7 +471,7 @@ namespace PacerPerformanceSystem
                     // raw reading divided only by forceconv.
                     PacerDeclares.ADHForce1 = PacerDeclares.ADHForce1 / (PacerDeclares.samplecount - 1) / PacerDeclares.forceconv / PacerDeclares.hforcecal;
                     PacerDeclares.calmode = 0;
-                    LabelADhForce1.Text = Strings.Format(PacerDeclares.ADHForce1, "0.");
+                    LabelADHForce1.Text = Strings.Format(PacerDeclares.ADHForce1, "0.");
                     CheckBoxTimeEndPoint.Checked = false;
                     TextTimeTarget.Text = "0.0";
                     // The slope is recomputed after each point. Until both points differ it shows
@@ -545,8 +545,8 @@ namespace PacerPerformanceSystem
 
         public void CalculateHForceSlope()
         {
-            float ADone = 0;
-            float ADtwo = 0;
+            float force1 = 0;
+            float force2 = 0;
 
             // Equal readings would divide by zero. Setting the text to "undefined" also fires
             // TextChanged, and Conversion.Val reads no number from it, so hforcecal becomes 0.
@@ -559,24 +559,24 @@ namespace PacerPerformanceSystem
             // If no unit button is checked, both loads stay 0 and the factor comes out 0.
             if (RadioButtonNUnits.Checked == true)
             {
-                ADone = (float)Conversion.Val(TextBoxHForce1.Text);
-                ADtwo = (float)Conversion.Val(TextBoxHForce2.Text);
+                force1 = (float)Conversion.Val(TextBoxHForce1.Text);
+                force2 = (float)Conversion.Val(TextBoxHForce2.Text);
             }
             if (RadioButtonKGUnits.Checked == true)
             {
                 // kg to N uses standard gravity. For example, 10 kg and 20 kg give 98.0665 N and
                 // 196.133 N. With readings of 100 and 300 the factor is 98.0665/200 = 0.49033.
-                ADone = (float)(Conversion.Val(TextBoxHForce1.Text) * 9.80665);
-                ADtwo = (float)(Conversion.Val(TextBoxHForce2.Text) * 9.80665);
+                force1 = (float)(Conversion.Val(TextBoxHForce1.Text) * 9.80665);
+                force2 = (float)(Conversion.Val(TextBoxHForce2.Text) * 9.80665);
             }
             if (RadioButtonPoundsUnits.Checked == true)
             {
                 // Pounds-force to newtons.
-                ADone = (float)(Conversion.Val(TextBoxHForce1.Text) * 4.4482216);
-                ADtwo = (float)(Conversion.Val(TextBoxHForce2.Text) * 4.4482216);
+                force1 = (float)(Conversion.Val(TextBoxHForce1.Text) * 4.4482216);
+                force2 = (float)(Conversion.Val(TextBoxHForce2.Text) * 4.4482216);
             }
 
-            PacerDeclares.hforcecal = (ADtwo - ADone) / (PacerDeclares.ADHForce2 - PacerDeclares.ADHForce1);
+            PacerDeclares.hforcecal = (force2 - force1) / (PacerDeclares.ADHForce2 - PacerDeclares.ADHForce1);
             // The factor shown is rounded to five decimals. Its TextChanged handler stores the
             // rounded value, not the exact quotient.
             TextBoxHForceCalFactor.Text = PacerDeclares.hforcecal.ToString("0.00000", CultureInfo.InvariantCulture);
@@ -584,8 +584,8 @@ namespace PacerPerformanceSystem
 
         public void CalculateVForceSlope()
         {
-            float ADone = 0;
-            float ADtwo = 0;
+            float force1 = 0;
+            float force2 = 0;
 
             if (PacerDeclares.ADVForce2 - PacerDeclares.ADVForce1 == 0)
             {
@@ -595,21 +595,21 @@ namespace PacerPerformanceSystem
 
             if (RadioButtonNUnits.Checked == true)
             {
-                ADone = (float)Conversion.Val(TextBoxVForce1.Text);
-                ADtwo = (float)Conversion.Val(TextBoxVForce2.Text);
+                force1 = (float)Conversion.Val(TextBoxVForce1.Text);
+                force2 = (float)Conversion.Val(TextBoxVForce2.Text);
             }
             if (RadioButtonKGUnits.Checked == true)
             {
-                ADone = (float)(Conversion.Val(TextBoxVForce1.Text) * 9.80665);
-                ADtwo = (float)(Conversion.Val(TextBoxVForce2.Text) * 9.80665);
+                force1 = (float)(Conversion.Val(TextBoxVForce1.Text) * 9.80665);
+                force2 = (float)(Conversion.Val(TextBoxVForce2.Text) * 9.80665);
             }
             if (RadioButtonPoundsUnits.Checked == true)
             {
-                ADone = (float)(Conversion.Val(TextBoxVForce1.Text) * 4.4482216);
-                ADtwo = (float)(Conversion.Val(TextBoxVForce2.Text) * 4.4482216);
+                force1 = (float)(Conversion.Val(TextBoxVForce1.Text) * 4.4482216);
+                force2 = (float)(Conversion.Val(TextBoxVForce2.Text) * 4.4482216);
             }
 
-            PacerDeclares.vforcecal = (ADtwo - ADone) / (PacerDeclares.ADVForce2 - PacerDeclares.ADVForce1);
+            PacerDeclares.vforcecal = (force2 - force1) / (PacerDeclares.ADVForce2 - PacerDeclares.ADVForce1);
             TextBoxVForceCalFactor.Text = PacerDeclares.vforcecal.ToString("0.00000", CultureInfo.InvariantCulture);
         }
 

@@ -189,12 +189,12 @@ internal sealed class PacerFunctions {
         //Converts a text string back into TRUE or FALSE. Sometimes it is easier to save ini file in text string than the actual boolean
         public static bool TrueFalseFromText(string trueorfalse)
         {
-            bool TrueFalseFromText = default;
+            bool result = default;
             if (string.Compare(Strings.LCase(trueorfalse), "true", false) == 0)
-                TrueFalseFromText = true;
+                result = true;
             if (string.Compare(Strings.LCase(trueorfalse), "false", false) == 0)
-                TrueFalseFromText = false;
-            return TrueFalseFromText;
+                result = false;
+            return result;
         }
         //Converts TRUE and FALSE into Text. Sometimes it is easier to save ini file in text string than the actual boolean
         public static string TextFromTrueFalse(bool trueorfalse)
@@ -460,7 +460,7 @@ internal sealed class PacerFunctions {
             float v2 = 0f;
             float v1;
             float deltaV = 0f;
-            float samplespeed;
+            float sampleinterval;
             double[] currentdist = new double[PacerDeclares.samplecount + 1];
             if (PacerDeclares.samplecount <= 8)
                 return; //don't have the time to bother
@@ -473,43 +473,43 @@ internal sealed class PacerFunctions {
                 SmoothDistance(PacerDeclares.samplecount, ref currentdist, PacerDeclares.samplerate, PacerDeclares.accelerationfiltercutoff);
 
             //'for accel calculations:
-            samplespeed = 1.0f / PacerDeclares.samplerate;
+            sampleinterval = 1.0f / PacerDeclares.samplerate;
             for (Cnt = 0; Cnt <= PacerDeclares.samplecount - 1; Cnt++)
             {
                 if (Cnt >= 2 & Cnt <= PacerDeclares.samplecount - 3)
                 {
-                    v1 = (float)((currentdist[Cnt] - currentdist[Cnt - 2]) / (samplespeed * 2.0f));
-                    v2 = (float)((currentdist[Cnt + 1] - currentdist[Cnt - 1]) / (samplespeed * 2.0f));
-                    dv = (float)((currentdist[Cnt + 2] - currentdist[Cnt]) / (samplespeed * 2.0f));
-                    deltaV = (dv - v1) / (samplespeed * 2.0f);
+                    v1 = (float)((currentdist[Cnt] - currentdist[Cnt - 2]) / (sampleinterval * 2.0f));
+                    v2 = (float)((currentdist[Cnt + 1] - currentdist[Cnt - 1]) / (sampleinterval * 2.0f));
+                    dv = (float)((currentdist[Cnt + 2] - currentdist[Cnt]) / (sampleinterval * 2.0f));
+                    deltaV = (dv - v1) / (sampleinterval * 2.0f);
                 }
                 if (Cnt == 1)
                 {
-                    v1 = (float)((currentdist[Cnt] - currentdist[Cnt - 1]) / samplespeed);
-                    v2 = (float)((currentdist[Cnt + 1] - currentdist[Cnt - 1]) / (samplespeed * 2.0f));
-                    dv = (float)((currentdist[Cnt + 2] - currentdist[Cnt]) / (samplespeed * 2.0f));
-                    deltaV = (dv - v1) / (samplespeed * 2.0f);
+                    v1 = (float)((currentdist[Cnt] - currentdist[Cnt - 1]) / sampleinterval);
+                    v2 = (float)((currentdist[Cnt + 1] - currentdist[Cnt - 1]) / (sampleinterval * 2.0f));
+                    dv = (float)((currentdist[Cnt + 2] - currentdist[Cnt]) / (sampleinterval * 2.0f));
+                    deltaV = (dv - v1) / (sampleinterval * 2.0f);
                 }
                 if (Cnt == 0)
                 {
-                    v1 = (float)((currentdist[Cnt + 1] - currentdist[Cnt]) / samplespeed);
-                    v2 = (float)((currentdist[Cnt + 1] - currentdist[Cnt]) / samplespeed);
-                    dv = (float)((currentdist[Cnt + 2] - currentdist[Cnt + 1]) / samplespeed);
-                    deltaV = (dv - v1) / (samplespeed * 2.0f);
+                    v1 = (float)((currentdist[Cnt + 1] - currentdist[Cnt]) / sampleinterval);
+                    v2 = (float)((currentdist[Cnt + 1] - currentdist[Cnt]) / sampleinterval);
+                    dv = (float)((currentdist[Cnt + 2] - currentdist[Cnt + 1]) / sampleinterval);
+                    deltaV = (dv - v1) / (sampleinterval * 2.0f);
                 }
                 if (Cnt == PacerDeclares.samplecount - 1)
                 {
-                    v1 = (float)((currentdist[Cnt - 1] - currentdist[Cnt - 2]) / samplespeed);
-                    v2 = (float)((currentdist[Cnt] - currentdist[Cnt - 1]) / samplespeed);
-                    dv = (float)((currentdist[Cnt] - currentdist[Cnt - 1]) / samplespeed);
-                    deltaV = (dv - v1) / (samplespeed * 2.0f);
+                    v1 = (float)((currentdist[Cnt - 1] - currentdist[Cnt - 2]) / sampleinterval);
+                    v2 = (float)((currentdist[Cnt] - currentdist[Cnt - 1]) / sampleinterval);
+                    dv = (float)((currentdist[Cnt] - currentdist[Cnt - 1]) / sampleinterval);
+                    deltaV = (dv - v1) / (sampleinterval * 2.0f);
                 }
                 if (Cnt == PacerDeclares.samplecount - 2)
                 {
-                    v1 = (float)((currentdist[Cnt] - currentdist[Cnt - 1]) / samplespeed);
-                    v2 = (float)((currentdist[Cnt + 1] - currentdist[Cnt - 1]) / (samplespeed * 2.0f));
-                    dv = (float)((currentdist[Cnt + 1] - currentdist[Cnt]) / samplespeed);
-                    deltaV = (dv - v1) / (samplespeed * 2.0f);
+                    v1 = (float)((currentdist[Cnt] - currentdist[Cnt - 1]) / sampleinterval);
+                    v2 = (float)((currentdist[Cnt + 1] - currentdist[Cnt - 1]) / (sampleinterval * 2.0f));
+                    dv = (float)((currentdist[Cnt + 1] - currentdist[Cnt]) / sampleinterval);
+                    deltaV = (dv - v1) / (sampleinterval * 2.0f);
                 }
                 PacerDeclares.acceleration[Cnt] = deltaV;
             }
@@ -521,17 +521,17 @@ internal sealed class PacerFunctions {
             if (PacerDeclares.velocityfiltercutoff >= 1.0f & (PacerDeclares.velocityfiltercutoff * 2.0f) < PacerDeclares.samplerate)
                 SmoothDistance(PacerDeclares.samplecount, ref currentdist, PacerDeclares.samplerate, PacerDeclares.velocityfiltercutoff);
 
-            samplespeed = 1.0f / PacerDeclares.samplerate;
+            sampleinterval = 1.0f / PacerDeclares.samplerate;
             for (Cnt = 0; Cnt <= PacerDeclares.samplecount - 1; Cnt++)
             {
                 if (Cnt >= 1 & Cnt <= PacerDeclares.samplecount - 2)
-                    v2 = (float)((currentdist[(Cnt + 1)] - currentdist[(Cnt - 1)]) / (samplespeed * 2.0f));
+                    v2 = (float)((currentdist[(Cnt + 1)] - currentdist[(Cnt - 1)]) / (sampleinterval * 2.0f));
                 if (Cnt == 1)
-                    v2 = (float)((currentdist[(Cnt + 1)] - currentdist[(Cnt - 1)]) / (samplespeed * 2.0f));
+                    v2 = (float)((currentdist[(Cnt + 1)] - currentdist[(Cnt - 1)]) / (sampleinterval * 2.0f));
                 if (Cnt == 0)
-                    v2 = (float)((currentdist[(Cnt + 1)] - currentdist[Cnt]) / (samplespeed * 1.0f));
+                    v2 = (float)((currentdist[(Cnt + 1)] - currentdist[Cnt]) / (sampleinterval * 1.0f));
                 if (Cnt == PacerDeclares.samplecount - 1)
-                    v2 = (float)((currentdist[Cnt] - currentdist[(Cnt - 1)]) / (samplespeed * 1.0f));
+                    v2 = (float)((currentdist[Cnt] - currentdist[(Cnt - 1)]) / (sampleinterval * 1.0f));
                 PacerDeclares.velocity[Cnt] = v2 * PacerDeclares.speedconv;
             }
 
@@ -572,17 +572,17 @@ internal sealed class PacerFunctions {
         //calculates avg speed either over past 1 sec or over all samples
         public static float AverageSpeed()
         {
-            float totaldistancemoved;
+            float speed;
             float timeelapsed = 1.0f;
             if (PacerDeclares.samplecount > PacerDeclares.samplerate * timeelapsed)
-                totaldistancemoved = (float)((PacerDeclares.distance[PacerDeclares.samplecount] - PacerDeclares.distance[(int)Math.Round(PacerDeclares.samplecount - PacerDeclares.samplerate * timeelapsed)])
+                speed = (float)((PacerDeclares.distance[PacerDeclares.samplecount] - PacerDeclares.distance[(int)Math.Round(PacerDeclares.samplecount - PacerDeclares.samplerate * timeelapsed)])
                                 / PacerDeclares.distanceconv * 1 / timeelapsed);
             else
             {
-                totaldistancemoved = (float)(((PacerDeclares.distance[PacerDeclares.samplecount] - 0) / PacerDeclares.distanceconv)
+                speed = (float)(((PacerDeclares.distance[PacerDeclares.samplecount] - 0) / PacerDeclares.distanceconv)
                                 / (PacerDeclares.samplecount / PacerDeclares.samplerate));
             }
-            PacerDeclares.currentspeed = totaldistancemoved * PacerDeclares.speedconv;
+            PacerDeclares.currentspeed = speed * PacerDeclares.speedconv;
             return PacerDeclares.currentspeed;
         }
 
@@ -1076,10 +1076,10 @@ internal sealed class PacerFunctions {
         public static void CalculateCurve3Data()
         {
             Differentiate();
-            Calculatecurve3Work();
+            CalculateCurve3Work();
         }
 
-        public static void Calculatecurve3Work()
+        public static void CalculateCurve3Work()
         {
             PacerDeclares.work[1] = PacerDeclares.hforce[1] * PacerDeclares.distance[1];
             int x;

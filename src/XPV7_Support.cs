@@ -619,9 +619,9 @@ namespace PacerPerformanceSystem
 		/// <summary>
 		/// Also sets demo mode. The window title and PacerDeclares.demo always change together.
 		/// </summary>
-		private static void ShowXPV7Status(ref bool Logical)
+		private static void ShowXPV7Status(ref bool Found)
 		{
-			if (Logical)
+			if (Found)
 			{
 				PacerPerformanceSystem.MainForm.DefInstance.Text = "Pacer Performance System - XPV7 Interface";
 				PacerPerformanceSystem.PacerDeclares.demo = false;

@@ -75,7 +75,7 @@ namespace PacerPerformanceSystem.Tests
                 MainForm form = Station.Open("load=steady\nhforce=1100");
                 CalibrateHForceWith10And20Kg(form);
 
-                Assert.Equal("1100", form.LabelADhForce1.Text);
+                Assert.Equal("1100", form.LabelADHForce1.Text);
                 Assert.Equal("2100", form.LabelADHForce2.Text);
                 Assert.Equal(0.09807, Conversion.Val(form.TextBoxHForceCalFactor.Text), 0.00002);
                 Assert.Equal(0.09807, PacerDeclares.hforcecal, 0.00002);
