@@ -269,14 +269,14 @@ internal sealed class PacerFunctions {
                 signal1[(int)Math.Round(Fs * 2.0f - 1.0f + Num + Count)] = leadout1[Count];
             }
             //Calculate IIR filter parameters
-            a1 = (float)(Math.Tan(3.141592654 * Fc / Fs) / 0.6595);      //'0.6595=pi/(2*sqrt(2))
+            a1 = (float)(Math.Tan(3.141592654 * Fc / Fs) / 0.6595);      //0.6595=pi/(2*sqrt(2))
             w = (float)Math.Sqrt(2.0f * a1);
             w2 = a1 * a1;
             b0 = w2 / (1.0f + w + w2);
             b1 = b0 * 2.0f;
             b2 = b0;
             a2 = (2.0f * b0) / w2;
-            a1 = (-2.0f * b0) + a2;                     //  ' - sign is correct convention for IIR LPF's
+            a1 = (-2.0f * b0) + a2;                     // - sign is correct convention for IIR LPF's
             a2 = (1.0f - (2.0f * b0)) - a2;
             norm = b0 + b1 + b2 + a1 + a2;
             if ((norm < 0.9999f) | (norm > 1.0001f))
@@ -389,14 +389,14 @@ internal sealed class PacerFunctions {
             }
 
             //Calculate IIR filter parameters
-            a1 = (float)(Math.Tan(3.141592654 * Fc / Fs) / 0.6595);      //'0.6595=pi/(2*sqrt(2))
+            a1 = (float)(Math.Tan(3.141592654 * Fc / Fs) / 0.6595);      //0.6595=pi/(2*sqrt(2))
             w = (float)Math.Sqrt(2.0f * a1);
             w2 = a1 * a1;
             b0 = w2 / (1.0f + w + w2);
             b1 = b0 * 2.0f;
             b2 = b0;
             a2 = (2.0f * b0) / w2;
-            a1 = (-2.0f * b0) + a2;                     //  ' - sign is correct convention for IIR LPF's
+            a1 = (-2.0f * b0) + a2;                     // - sign is correct convention for IIR LPF's
             a2 = (1.0f - (2.0f * b0)) - a2;
             norm = b0 + b1 + b2 + a1 + a2;
             if ((norm < 0.9999f) | (norm > 1.0001f))
@@ -451,7 +451,7 @@ internal sealed class PacerFunctions {
         }
         // ----------------------------------------------------------
         //Sub Differentiate
-        //Calculates the derivative of PacerDeclares.distance data to calculate PacerDeclares.velocity and PacerDeclares.acceleration data
+        //Calculates the derivative of distance data to calculate velocity and acceleration data
         //sets the acceleration of the last 8 samples to zero to get rid of spikes caused by the differentiation
         public static void Differentiate()
         {
@@ -472,7 +472,7 @@ internal sealed class PacerFunctions {
             if (PacerDeclares.accelerationfiltercutoff >= 1.0f & (PacerDeclares.accelerationfiltercutoff * 2.0f) < PacerDeclares.samplerate)
                 SmoothDistance(PacerDeclares.samplecount, ref currentdist, PacerDeclares.samplerate, PacerDeclares.accelerationfiltercutoff);
 
-            //'for accel calculations:
+            //for accel calculations:
             sampleinterval = 1.0f / PacerDeclares.samplerate;
             for (Cnt = 0; Cnt <= PacerDeclares.samplecount - 1; Cnt++)
             {
@@ -535,7 +535,7 @@ internal sealed class PacerFunctions {
                 PacerDeclares.velocity[Cnt] = v2 * PacerDeclares.speedconv;
             }
 
-            //' pacerDeclares.acceleration for last distance values
+            //acceleration for last distance values
 
             PacerDeclares.acceleration[PacerDeclares.samplecount - 1] = 0.0f;
             PacerDeclares.acceleration[PacerDeclares.samplecount - 2] = 0.0f;
@@ -599,7 +599,7 @@ internal sealed class PacerFunctions {
             return totalhforce / (timeelapsed * PacerDeclares.samplerate);
         }
 
-        //calculates avg PacerDeclares.power over either past 1 second or all samples
+        //calculates avg power over either past 1 second or all samples
         public static float AveragePower()
         {
             float totalpower = default;
@@ -879,14 +879,14 @@ internal sealed class PacerFunctions {
                     PacerDeclares.COPml[(int)p] = 0;
                 }
             }
-            //'----------COP filter------
+            //----------COP filter------
             if (PacerDeclares.COPfiltercutoff >= 1f & PacerDeclares.COPfiltercutoff <= PacerDeclares.samplerate / 2f)
             {
                 Smooth(PacerDeclares.samplecount, ref PacerDeclares.COPap, PacerDeclares.samplerate, PacerDeclares.COPfiltercutoff);
                 Smooth(PacerDeclares.samplecount, ref PacerDeclares.COPml, PacerDeclares.samplerate, PacerDeclares.COPfiltercutoff);
             }
-            //'------------------------
-            //'center data:
+            //------------------------
+            //center data:
             if (PacerDeclares.CenterCOP == true)
             {
                 for (p = 1; p <= PacerDeclares.samplecount; p++)
@@ -912,8 +912,8 @@ internal sealed class PacerFunctions {
             {
                 case 1:
                     {
-                        //' Determine steps according method 1
-                        //' Add 10 to the start point, so we don't look back over the end of the dataset
+                        // Determine steps according method 1
+                        // Add 10 to the start point, so we don't look back over the end of the dataset
                         for (p = 11; p <= PacerDeclares.samplecount - 5; p++)
                         {
                             if (PacerDeclares.COPap[(int)(p - 10)] <= 0 & PacerDeclares.COPap[(int)p] > 0 & PacerDeclares.COPap[(int)(p + 5)] > 0)
@@ -965,7 +965,7 @@ internal sealed class PacerFunctions {
 
                 case 2:
                     {
-                        //' Method 2
+                        // Method 2
                         bool FXDown = false;
                         bool FXUp = false;
                         for (p = 1; p <= PacerDeclares.samplecount - 1; p++)
@@ -1087,7 +1087,7 @@ internal sealed class PacerFunctions {
             for (x = 2; x <= lastsample; x++)
                 PacerDeclares.work[x] = System.Math.Abs(PacerDeclares.hforce[x]) * (PacerDeclares.distance[x] - PacerDeclares.distance[x - 1]);
         }
-        //' ''Calculate a polynomial based on the points'''
+        //Calculate a polynomial based on the points
         public static double F(List<double> coeffs, double x)
         {
             double sum = 0;
@@ -1140,7 +1140,7 @@ internal sealed class PacerFunctions {
             return coeffs;
         }
 
-        //' ''Solve a system of linear equations.'''
+        //Solve a system of linear equations.
         // Given an array of coefficients of this form:
         //   [ a b c d]
         //   [ e f g h]
