@@ -1093,7 +1093,7 @@ internal sealed class PacerFunctions {
             double sum = 0;
             double pow = 1;
 
-            for (int i = 0, loopTo = (coeffs.Count - 1); i <= loopTo; i++)
+            for (int i = 0; i <= coeffs.Count - 1; i++)
             {
                 sum += (pow * coeffs[i]);
                 pow *= x;
@@ -1119,7 +1119,7 @@ internal sealed class PacerFunctions {
             // Allocate the matrix and vector.
             double[,] matrix = new double[degree + 1, degree + 1 + 1];
             double[] results;
-            for (int row = 0, loopTo = degree; row <= loopTo; row++)
+            for (int row = 0; row <= degree; row++)
             {
                 // Build the Nth matrix row.
                 // Calculate the RHS value.
@@ -1128,7 +1128,7 @@ internal sealed class PacerFunctions {
                     matrix[row, degree + 1] -= System.Math.Pow(pt.X, row) * pt.Y;
 
                 // Calculate the matrix values.
-                for (int col = 0, loopTo1 = degree; col <= loopTo1; col++)
+                for (int col = 0; col <= degree; col++)
                 {
                     matrix[row, col] = 0;
                     foreach (PointF pt in points)
@@ -1154,7 +1154,7 @@ internal sealed class PacerFunctions {
             double[] results;
             // Use Gaussian elimination to convert the array into upper triangular form.
             // Start with the leftmost column.
-            for (int col = 0, loopTo = max_row; col <= loopTo; col++)
+            for (int col = 0; col <= max_row; col++)
             {
                 // Make sure the pivot entry is not 0.
                 if (coeffs[col, col] == 0d)
@@ -1162,12 +1162,12 @@ internal sealed class PacerFunctions {
                     // Swap with a lower row.
                     // We know eventually there will be a nonzero entry
                     // because the array is supposed to be invertible.
-                    for (int row = col + 1, loopTo1 = max_row; row <= loopTo1; row++)
+                    for (int row = col + 1; row <= max_row; row++)
                     {
                         if (!(coeffs[row, col] == 0d))
                         {
                             // Swap these rows.
-                            for (int i = col, loopTo2 = max_col; i <= loopTo2; i++)
+                            for (int i = col; i <= max_col; i++)
                             {
                                 double tmp = coeffs[col, i];
                                 coeffs[col, i] = coeffs[row, i];
@@ -1185,11 +1185,11 @@ internal sealed class PacerFunctions {
                     throw new ArithmeticException(string.Format("There is no unique solution for these points.", coeffs.GetUpperBound(0) - 1));
 
                 // Scale the pivot row.
-                for (int col_num = col, loopTo3 = max_col; col_num <= loopTo3; col_num++)
+                for (int col_num = col; col_num <= max_col; col_num++)
                     coeffs[col, col_num] /= pivot;
 
                 // Clear the other entries in this column.
-                for (int row = 0, loopTo4 = max_row; row <= loopTo4; row++)
+                for (int row = 0; row <= max_row; row++)
                 {
                     if (row != col)
                     {
@@ -1197,7 +1197,7 @@ internal sealed class PacerFunctions {
                         double factor = coeffs[row, col];
 
                         // Subtract from this row.
-                        for (int col_num = 0, loopTo5 = max_col; col_num <= loopTo5; col_num++)
+                        for (int col_num = 0; col_num <= max_col; col_num++)
                             coeffs[row, col_num] -= coeffs[col, col_num] * factor;
                     }
                 }
@@ -1205,7 +1205,7 @@ internal sealed class PacerFunctions {
 
             // Create the results array.
             results = new double[max_row + 1];
-            for (int row = 0, loopTo6 = max_row; row <= loopTo6; row++)
+            for (int row = 0; row <= max_row; row++)
                 results[row] = coeffs[row, max_col];
             return results;
         }
